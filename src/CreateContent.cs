@@ -170,12 +170,10 @@ public class CreateContent : MonoBehaviour {
             }
             else if (child.name == "Image")
             {
-                // An empty image path returns from the whole method, not just this child. Any Text
-                // child visited after Image is then left unset, so the results depend on the child
-                // order in the prefab.
+                // An empty image path passes over this child alone.
                 if (imagePath == string.Empty)
                 {
-                    return;
+                    continue;
                 }
                 Sprite mySprite = Resources.Load<Sprite>(imagePath);
                 child.GetComponent<Image>().sprite = mySprite;

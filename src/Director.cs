@@ -384,14 +384,14 @@ public class Director : MonoBehaviour {
     {
         fading = true;
         float alpha = fader.transform.GetComponent<Renderer>().material.color.a;
-        // Because t stops below 1, the alpha never quite reaches aValue. That is why the check
-        // below uses 0.95 rather than 1.
+        // t stops below 1, so the fader is left at the target alpha once the loop ends.
         for (float t = 0.0f; t < 1.0f; t += Time.deltaTime / time)
         {
             Color newColor = new Color(0, 0, 0, Mathf.Lerp(alpha, aValue, t));
             fader.transform.GetComponent<Renderer>().material.color = newColor;
             yield return null;
         }
+        fader.transform.GetComponent<Renderer>().material.color = new Color(0, 0, 0, aValue);
 
         alpha = fader.transform.GetComponent<Renderer>().material.color.a;
         // Once the screen is almost black, a 0.4 s fade back in starts; the fader is disabled

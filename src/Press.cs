@@ -33,7 +33,7 @@ public class Press {
         this.position = touch.position;
         this.deltaPosition = touch.deltaPosition;
         this.deltaTime = touch.deltaTime;
-        // The touch argument is not stored, so TouchInfo returns a default Touch.
+        this.touch = touch;
         this.isTouch = true;
     }
 

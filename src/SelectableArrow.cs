@@ -14,6 +14,8 @@ public class SelectableArrow : Selectable {
 
     void Start()
     {
+        // This Start hides Selectable.Start, so the Director is looked up here too.
+        director = GameObject.Find("Director").GetComponent<Director>();
         // Animate starts after smoothTime seconds and then repeats every 0.05 s.
         InvokeRepeating("Animate", smoothTime, 0.05f);
     }
@@ -27,6 +29,7 @@ public class SelectableArrow : Selectable {
         if (inFocus && !grown)
         {
             Vector3 temp = new Vector3(0.15f, 0.15f, 0.15f);
+            transform.localScale = temp;
         }
         else
         {
