@@ -14,7 +14,6 @@ public class SelectableArrow : Selectable {
 
     void Start()
     {
-        // This Start hides Selectable.Start, so the Director is looked up here too.
         director = GameObject.Find("Director").GetComponent<Director>();
         // Animate starts after smoothTime seconds and then repeats every 0.05 s.
         InvokeRepeating("Animate", smoothTime, 0.05f);
