@@ -146,7 +146,8 @@ namespace UnityEngine
             return default(T);
         }
 
-        internal virtual Component Copy() { return (Component)MemberwiseClone(); }
+        // Only prefab assets are copied, and they are never awoken, so a plain copy is fresh.
+        internal Component Copy() { return (Component)MemberwiseClone(); }
     }
 
     public class Behaviour : Component
@@ -159,13 +160,6 @@ namespace UnityEngine
     {
         internal bool awoken;
         internal bool started;
-
-        internal override Component Copy()
-        {
-            MonoBehaviour copy = (MonoBehaviour)base.Copy();
-            copy.awoken = copy.started = false;
-            return copy;
-        }
 
         /// <summary>Runs the body at once up to its first yield; the engine resumes it later.</summary>
         public void StartCoroutine(IEnumerator routine) { Engine.Resume(routine); }
