@@ -129,6 +129,7 @@ public class Tour
         }
 
         GameObject map = Make("Map", null, new Vector3(0, 0, 9));
+        map.transform.eulerAngles = new Vector3(90, 180, 0);
         map.AddComponent<GameModeMap>();
         map.AddComponent<Renderer>();
         map.AddComponent<MeshFilter>().mesh = new Mesh

@@ -199,6 +199,7 @@ public class Director : MonoBehaviour {
 	{
 		if (CameraOperator.GetCurrentControls() is ControlsCardboard)
 		{
+			SwitchControls(this.ControlsNormal);
 		}
 	}
 

@@ -162,6 +162,19 @@ public class JobTests : TourTest
     }
 
     [Fact]
+    public void TurningThePhoneUprightLeavesTheHeadsetForTouch()
+    {
+        EnterPark();
+        Run("call Director OnClickGyro", "tilt portrait", "wait 0.1");
+        Assert.Equal("ControlsGyro", Field("controls"));
+        Assert.Equal("LandscapeLeft", Field("orientation"));
+        Run("tilt landscape", "call Director OnClickCardboard", "tilt portrait", "wait 0.1");
+        Assert.Equal("ControlsNormal", Field("controls"));
+        Assert.StartsWith("off", Field("reticle"));
+        Assert.Equal("AutoRotation", Field("orientation"));
+    }
+
+    [Fact]
     public void TheGyroscopeViewFollowsTheHeadsetTracker()
     {
         EnterPark();
@@ -236,15 +249,15 @@ public class JobTests : TourTest
     [Fact]
     public void TheMapFitsTheScreenAndPansAndZoomsWithinItsBounds()
     {
-        Run("call Director SwitchScene Map", "call Director OnClickFinger");
+        Run("wait 0.5", "call Director SwitchScene Map", "drag 150 0", "drag 150 0", "drag 0 -150", "drag 0 -150", "pinch 40", "pinch 40");
         Transform map = Find("Map");
+        Near(new Vector3(2, -2, 3), map.position);
+        Run("call Director OnClickFinger");
         Near(new Vector3(0, 0, 9), map.position);
         Near(new Vector3(90, 180, 0), map.eulerAngles);
         Near(9 * Mathf.Tan(30 * Mathf.Deg2Rad), map.GetComponent<Renderer>().bounds.extents.y);
-        Run("drag 150 0");
-        Near(2, map.position.x);
-        Run("key d", "key s", "drag 0 -150");
-        Near(new Vector3(1.5f, -2, 9), map.position);
+        Run("key d", "key s");
+        Near(new Vector3(-0.5f, 0.5f, 9), map.position);
         Run("pinch 40");
         Near(3, map.position.z);
         Run("key c");
