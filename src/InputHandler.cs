@@ -155,7 +155,11 @@ public class InputHandler : MonoBehaviour {
                     }
                     else
                     {
-                        // A new target restarts the timer and gives it focus.
+                        // A new target restarts the timer and gives it focus, taking it from the old one.
+                        if ( stillHit != null )
+                        {
+                            director.ToggleSelectableFocus(stillHit, false);
+                        }
                         firstHitTime = Time.time;
                         isStillHit = true;
                         stillHit = selectableHit;
@@ -164,15 +168,19 @@ public class InputHandler : MonoBehaviour {
                 }
                 else
                 {
-                    NotHitting();
                     if ( stillHit != null )
                     {
                         director.ToggleSelectableFocus(stillHit, false);
                     }
+                    NotHitting();
                 }
             }
             else
             {
+                if ( stillHit != null )
+                {
+                    director.ToggleSelectableFocus(stillHit, false);
+                }
                 NotHitting();
             }
         }

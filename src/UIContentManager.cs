@@ -32,7 +32,7 @@ public class UIContentManager : MonoBehaviour
             this.transform.parent.localPosition = getOptimalPosition(this.transform.parent.localEulerAngles.y, 0.8f);
             this.transform.localScale = new Vector3(originalScale.x * 1.7f, originalScale.y * 1.7f, originalScale.z * 1.7f);
         }
-        else if (!(CameraOperator.GetCurrentControls() is ControlsCardboard) && Screen.orientation == ScreenOrientation.LandscapeLeft)
+        else if (!(CameraOperator.GetCurrentControls() is ControlsCardboard) && (Screen.orientation == ScreenOrientation.LandscapeLeft || Screen.orientation == ScreenOrientation.LandscapeRight))
         {
             this.transform.parent.localPosition = getOptimalPosition(this.transform.parent.localEulerAngles.y, 0.8f);
             this.transform.localScale = new Vector3(originalScale.x * 1.3f, originalScale.y * 1.3f, originalScale.z * 1.3f);

@@ -42,7 +42,7 @@ namespace UnityEngine
 
     public enum DeviceOrientation { Unknown, Portrait, LandscapeLeft }
 
-    public enum ScreenOrientation { AutoRotation, LandscapeLeft }
+    public enum ScreenOrientation { AutoRotation, LandscapeLeft, LandscapeRight }
 
     public static class Screen
     {
