@@ -168,28 +168,16 @@ public class InputHandler : MonoBehaviour {
                 }
                 else
                 {
-                    if ( stillHit != null )
-                    {
-                        director.ToggleSelectableFocus(stillHit, false);
-                    }
                     NotHitting();
                 }
             }
             else
             {
-                if ( stillHit != null )
-                {
-                    director.ToggleSelectableFocus(stillHit, false);
-                }
                 NotHitting();
             }
         }
         else
         {
-            if ( stillHit != null ) 
-            {
-                director.ToggleSelectableFocus(stillHit, false);
-            }
             NotHitting();
         }
     }
@@ -209,6 +197,11 @@ public class InputHandler : MonoBehaviour {
 
     private void NotHitting()
     {
+        // The target that had the gaze loses its focus.
+        if ( stillHit != null )
+        {
+            director.ToggleSelectableFocus(stillHit, false);
+        }
         isStillHit = false;
         stillHit = null;
         director.AnimateReticle(0);
